@@ -9,7 +9,7 @@ public class LevelItemObj : MonoBehaviour {
         
     void Start()
     {
-
+        SetLevel(numLevel);
     }
 
     public void SetLevel(int num)

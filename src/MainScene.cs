@@ -105,6 +105,11 @@ public class MainScene : MonoBehaviour
 		StartCoroutine("AddTimePlayer");
 		
 		ShowAdmob.Instance.RequestShowBigBanner();
+		
+		if(CacheGame.GetCurrentLevel() % 20 == 0)
+			getLevelBoss.StartSpawnBoss();
+		else
+			getLevelManager.StartSpawnLevel();
 	}
 	
 	void Update ()

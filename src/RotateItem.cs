@@ -1,5 +1,11 @@
 using UnityEngine;
 
+public enum TypeItemRotate
+{
+	heart,
+	bullet,
+}
+
 /// <summary>
 /// Spins the item around z at a speed set by its type.
 /// </summary>
