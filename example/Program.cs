@@ -75,7 +75,7 @@ public static class Program
 
 	// The scene, what takes touches, each active label and sprite, the ships, enemies, bosses and items, the URL last
 	// opened, whether Quit was called, and the music playing.
-	public static string Show()
+	static string Show()
 	{
 		var text = new StringBuilder("scene " + Application.loadedLevelName + "\n");
 		var buttons = Engine.Objects.Where(o => o.GetComponent<BoxCollider>() is BoxCollider box && box.enabled);
