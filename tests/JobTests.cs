@@ -293,10 +293,7 @@ public class JobTests
 	public void WinPopup_UnlocksCountsBonusAndTotalSavesHighScoreOpensButtonsAndNextResetListWork()
 	{
 		Begin();
-		Level(2);
-		Do("wait 1");
-		MoveShipTo(-2.25f);
-		Assert.True(WaitUntil(() => Find("PopupGameWin") != null, 30));
+		PlayToWin(2);
 		Do("wait 0.1");
 		var win = Find("PopupGameWin").GetComponent<PopupGameWin>();
 		Assert.Equal(3, CacheGame.GetMaxLevel());

@@ -46,14 +46,21 @@ public static class Play
 		Do(FormattableString.Invariant($"drag ReloadPlayer {270 + 100 * p.x} {480 + 100 * p.y} {270 + 100 * x} {480 + 100 * y}"));
 	}
 
-	// Plays level n (one enemy past level 1) from under its formation point until the win popup's
-	// buttons open.
-	public static void WinLevel(int n)
+	// Plays level n (one enemy past level 1) from under its formation point until the win popup
+	// shows, before its Start has run.
+	public static void PlayToWin(int n)
 	{
 		Level(n);
 		Do("wait 1");
 		MoveShipTo(-2.25f);
-		Assert.True(WaitUntil(() => Find("ButtonNext")?.GetComponent<BoxCollider>().enabled == true, 40));
+		Assert.True(WaitUntil(() => Find("PopupGameWin") != null, 30));
+	}
+
+	// ... and on until its buttons open.
+	public static void WinLevel(int n)
+	{
+		PlayToWin(n);
+		Assert.True(WaitUntil(() => Find("ButtonNext").GetComponent<BoxCollider>().enabled, 10));
 	}
 
 	// Runs frames until the condition holds; false if it did not within the time.

@@ -67,10 +67,7 @@ public class RuleTests
 		int Bonus(int time, int shots)
 		{
 			Begin();
-			Level(2);
-			Do("wait 1");
-			MoveShipTo(-2.25f);
-			Assert.True(WaitUntil(() => Find("PopupGameWin") != null, 30));
+			PlayToWin(2);
 			MainScene.Instance.timePlay = time;
 			MainScene.Instance.numBulletPlayerUse = shots;
 			Do("wait 0.1");
