@@ -17,7 +17,7 @@ namespace DG.Tweening
     {
         internal Transform target;
         internal Vector3[] points;
-        internal float duration, elapsed;
+        internal float duration, elapsed, length;
         internal TweenCallback onComplete;
 
         public Tweener SetEase(Ease ease) => this;
@@ -32,10 +32,7 @@ namespace DG.Tweening
         internal bool Advance()
         {
             elapsed += Time.deltaTime;
-            float total = 0;
-            for (int i = 1; i < points.Length; i++)
-                total += (points[i] - points[i - 1]).magnitude;
-            float left = duration > 0 && elapsed < duration ? total * elapsed / duration : total;
+            float left = duration > 0 && elapsed < duration ? length * elapsed / duration : length;
             for (int i = 1; i < points.Length; i++)
             {
                 Vector3 segment = points[i] - points[i - 1];
@@ -59,6 +56,8 @@ namespace DG.Tweening
             points[0] = target.position;
             path.CopyTo(points, 1);
             var tween = new Tweener { target = target, points = points, duration = duration };
+            for (int i = 1; i < points.Length; i++)
+                tween.length += (points[i] - points[i - 1]).magnitude;
             TweenRunner.Add(tween);
             return tween;
         }
