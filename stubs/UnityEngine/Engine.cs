@@ -52,7 +52,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var go in objects.ToArray())
+            foreach (var go in objects.Where(o => o.transform.parent == null).ToArray())
                 Remove(go);
             toDestroy.Clear();
             routines.Clear();
@@ -71,9 +71,8 @@ namespace UnityEngine
             frameCount++;
             if (levelToLoad != null)
             {
-                foreach (var go in objects.ToArray())
-                    if (!go.transform.Root().gameObject.kept)
-                        Remove(go);
+                foreach (var go in objects.Where(o => o.transform.parent == null && !o.kept).ToArray())
+                    Remove(go);
                 Application.loadedLevelName = levelToLoad;
                 levelToLoad = null;
                 touching.Clear();
@@ -117,8 +116,6 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Behaviours(GameObject[] active) =>
             active.SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray());
-
-        internal static Transform Root(this Transform t) => t.parent == null ? t : t.parent.Root();
 
         static void Remove(GameObject go)
         {
