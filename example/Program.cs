@@ -90,7 +90,8 @@ public static class Program
 				text.Append("sprite " + go.name + ": " + sprite.spriteName + "\n");
 			if (go.GetComponent<tk2dClippedSprite>() is tk2dClippedSprite bar)
 				text.Append("sprite " + go.name + ": clipped to x " + bar.ClipRect.x.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
-			if (go.tag == "Player" || go.tag == "enemy" || go.tag == "boss" || go.tag == "itemEnemy")
+			if (go.tag == "Player" || go.tag == "enemy" || go.tag == "boss" || go.tag == "itemEnemy"
+				|| go.tag == "bullet" || go.tag == "bulletEnemy")
 				text.Append(go.tag + " " + go.name + " at " + go.transform.position + "\n");
 		}
 		AudioSource music = UnityEngine.Object.FindObjectOfType<TCore.SoundManager>()?.music;
