@@ -73,8 +73,8 @@ public static class Program
 		return output;
 	}
 
-	// The scene, what takes touches, each active label and sprite, the ships, enemies, bosses and items, the URL last
-	// opened, whether Quit was called, and the music playing.
+	// The scene, what takes touches, each active label and sprite, the ships, enemies, bosses, items and bullets, the
+	// URL last opened, whether Quit was called, and the music playing.
 	static string Show()
 	{
 		var text = new StringBuilder("scene " + Application.loadedLevelName + "\n");
