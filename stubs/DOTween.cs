@@ -36,12 +36,13 @@ namespace DG.Tweening
             for (int i = 1; i < points.Length; i++)
             {
                 Vector3 segment = points[i] - points[i - 1];
-                if (left <= segment.magnitude)
+                float segmentLength = segment.magnitude;
+                if (left <= segmentLength)
                 {
-                    target.position = points[i - 1] + segment * (segment.magnitude > 0 ? left / segment.magnitude : 0);
+                    target.position = points[i - 1] + segment * (segmentLength > 0 ? left / segmentLength : 0);
                     return elapsed >= duration;
                 }
-                left -= segment.magnitude;
+                left -= segmentLength;
             }
             target.position = points[points.Length - 1];
             return true;
