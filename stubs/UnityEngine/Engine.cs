@@ -73,6 +73,7 @@ namespace UnityEngine
             {
                 foreach (var go in objects.Where(o => o.transform.parent == null && !o.kept).ToArray())
                     Remove(go);
+                StopInactive();
                 Application.loadedLevelName = levelToLoad;
                 levelToLoad = null;
                 touching.Clear();
@@ -112,6 +113,7 @@ namespace UnityEngine
             foreach (var go in toDestroy.ToArray())
                 Remove(go);
             toDestroy.Clear();
+            StopInactive();
         }
 
         static IEnumerable<MonoBehaviour> Behaviours(GameObject[] active) =>
@@ -126,7 +128,6 @@ namespace UnityEngine
                 c.destroyed = true;
             go.transform.SetParent(null);
             objects.Remove(go);
-            StopInactive();
         }
 
         // A coroutine ends when its object is deactivated or destroyed.
