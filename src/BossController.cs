@@ -92,6 +92,12 @@ public class BossController : MonoBehaviour {
     //func nay xét vị trí HP khi Boss bị bắn
     public void updateHP(float hpMinus)
     {
+        // A boss that died this frame is destroyed at its end; later hits in that frame count for
+        // nothing.
+        if (hp <= 0)
+        {
+            return;
+        }
         hp -= hpMinus;
 
         parentHpFilledBoss_Cache.SetActive(true);

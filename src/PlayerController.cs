@@ -148,6 +148,10 @@ public class PlayerController : MonoBehaviour {
 	/// totalHp 200, hp 150 gives scaleX 0.75 and rect.x -0.25.
 	/// </summary>
 	public void UpdateHpPlayer(float minusHp){
+		// A ship that died this frame is destroyed at its end; later hits in that frame count for
+		// nothing.
+		if(hp<=0)
+			return;
 		hp-=minusHp;
 		float scaleX=hp/totalHp;
 		rect.x=-(1-scaleX);

@@ -227,6 +227,15 @@ public class JobTests
 		Do("wait 0.2");
 		Assert.NotNull(Ship);
 		Assert.Equal("100%", Text("HpPlayer"));
+
+		// Two hits in the frame of death take one life and bring one ship back.
+		var player = Ship.GetComponent<PlayerController>();
+		player.UpdateHpPlayer(100);
+		player.UpdateHpPlayer(100);
+		Assert.Equal("1", Text("NumLife"));
+		Do("wait 1.2");
+		Assert.Single(Tagged("Player"));
+		Assert.Null(Find("PopupGameLose"));
 	}
 
 	[Fact]
@@ -255,6 +264,17 @@ public class JobTests
 		Assert.InRange(MainScene.Instance.numScore, 1000 - 30, 1000 - 9);
 		Assert.Single(Tagged("itemEnemy"));
 		Assert.Null(Find("EnemyParentLvBoss"));
+
+		// Two hits in the frame of its death score and drop once.
+		Begin();
+		Level(20);
+		Do("wait 0.1");
+		boss = Tagged("boss").Single().GetComponent<BossController>();
+		boss.updateHP(boss.hp);
+		boss.updateHP(1);
+		Do("wait 0.1");
+		Assert.Equal(1000, MainScene.Instance.numScore);
+		Assert.Single(Tagged("itemEnemy"));
 	}
 
 	[Fact]
