@@ -86,8 +86,8 @@ public class GetLevelManager : MonoBehaviour
 		// bound.
 		numLevelItemFist = Random.Range(5, 13);
 		// Integer division spreads the drops over about 20 spawns after the first, e.g. 5 items
-		// give 20 / 4 = 5 spawns apart. A list of exactly one item divides by zero here.
-		numLevelItemNext = 20 / (enemyItemData.listEnemyItem.Length - 1);
+		// give 20 / 4 = 5 spawns apart; a single item has no next drop, so it divides by 1.
+		numLevelItemNext = 20 / System.Math.Max(1, enemyItemData.listEnemyItem.Length - 1);
 		
 		StartGetListEnemy();
 	}
@@ -288,7 +288,7 @@ public class GetLevelManager : MonoBehaviour
     {
         // Unlike numLevelItemFist, this upper bound of 14 lets the first drop land on spawn 13.
         int start = Random.Range(5, 14);
-        int next = 20 / (enemyItemData.listEnemyItem.Length - 1);
+        int next = 20 / System.Math.Max(1, enemyItemData.listEnemyItem.Length - 1);
         foreach (var item in enemyItemData.listEnemyItem)
         {
             item.numEnemy = start;

@@ -118,6 +118,22 @@ public class JobTests
 		Assert.False(enemy.isCompletePoin);
 		Assert.True(WaitUntil(() => enemy.isCompletePoin, 20));
 		Assert.True(AtPoint(diver));
+
+		// A level with a single item spawns its enemies and hands the item to one of them.
+		string file = Path.Combine(AppContext.BaseDirectory, "Resources", "itemLevel1.txt");
+		string items = File.ReadAllText(file);
+		File.WriteAllText(file, "{\"listEnemyItem\":[{\"item_name\":\"itemBullet3\",\"numEnemy\":0}]}");
+		try
+		{
+			Begin();
+			Level(1);
+		}
+		finally
+		{
+			File.WriteAllText(file, items);
+		}
+		Assert.Equal(12, GetLevelManager.Instance.listEnemyShow.Count);
+		Assert.Single(GetLevelManager.Instance.listEnemyShow, e => e.GetComponent<EnemyController>().itemInEnemy != null);
 	}
 
 	[Fact]
