@@ -10,7 +10,7 @@ public class Scale : MonoBehaviour {
 			// Stretches x relative to a 480 by 320 layout. Example: 1920 by 1080 gives
 			// 480*1920/(320*1080) ≈ 2.67.
 			float krScaleY=((float)min*Screen.width/(max*Screen.height));
-			float scaleY=transform.localScale.y*krScaleY;
+			float scaleY=transform.localScale.x*krScaleY;
 			float posX=transform.localPosition.x*krScaleY;
 			// The scaled x value is stored as the x scale; y stays unchanged.
 			transform.localScale=new Vector3(scaleY,transform.localScale.y,0.1f);

@@ -400,6 +400,12 @@ public class JobTests
 		Level(1);
 		Transform background = Find("Background1").transform;
 		Assert.Equal(480f * 540 / (320 * 960), background.localScale.x, 4);
+		var stretched = new GameObject("Stretched");
+		stretched.transform.localScale = new Vector3(2, 3, 1);
+		stretched.AddComponent<Scale>();
+		Do("wait 0");
+		Assert.Equal(2 * 480f * 540 / (320 * 960), stretched.transform.localScale.x, 4);
+		Assert.Equal(3, stretched.transform.localScale.y);
 		Do("wait 7");
 		Assert.InRange(background.localPosition.y, 0, 1);
 		Do("wait 1");
