@@ -42,9 +42,9 @@ public class HomeScene : MonoBehaviour {
 
     void Update()
     {
-        // GetKey is true every frame the key is held, so this repeats the sound and activation
-        // each frame; Escape is the Android back button.
-        if(Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true on the frame the key goes down, so a held key opens the popup once;
+        // Escape is the Android back button.
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
             SoundManager.PlayShowPopup();
             popupExit.SetActive(true);

@@ -114,9 +114,9 @@ public class MainScene : MonoBehaviour
 	
 	void Update ()
 	{
-		// GetKey fires every frame while Escape is held, so the pause sound can repeat; the finish
-		// flag blocks pausing once the level is over.
-		if(Input.GetKey(KeyCode.Escape) && !isFinishLevel)
+		// GetKeyDown fires once a press, so a held Escape pauses once; the finish flag blocks
+		// pausing once the level is over.
+		if(Input.GetKeyDown(KeyCode.Escape) && !isFinishLevel)
 		{
 			SoundManager.PlayShowPopup();
 			cameraRoot.SetActive(true);

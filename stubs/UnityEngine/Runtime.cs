@@ -67,7 +67,7 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition { get; internal set; }
-        public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key) && !Engine.keysLastFrame.Contains(key);
     }
 
     public static class Screen
