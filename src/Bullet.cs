@@ -54,7 +54,7 @@ public class Bullet : MonoBehaviour {
 
             SoundManager.SoundBullet_Enemy();
             // The effect shows only if the enemy bullet survived the hit.
-            if(bulletEnemy.hpBullet > 0)
+            if(bulletEnemy.gameObject.activeSelf)
             {
                 Transform effectBulletAndEnemy = PoolManager.Pools["Pools"].Spawn("Effect_TrigerBullet_Enemy", Vector3.zero, Quaternion.identity);
                 effectBulletAndEnemy.localScale = scaleEffectBullet;

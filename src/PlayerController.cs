@@ -163,9 +163,9 @@ public class PlayerController : MonoBehaviour {
 			rect.x=0;
 		MainScene.Instance.tk2dClippedHpPlayer.ClipRect=rect;
 		
-		// The cast binds to hp only, so the fraction is dropped before scaling: hp 49.6 of 100
-		// shows 49%.
-		MainScene.Instance.lHpPlayer.text=((int)hp*100/totalHp)+"%";
+		// The percentage is cut to a whole number: hp 49.6 of 100 shows 49%, hp 50 of 150 shows
+		// 33%.
+		MainScene.Instance.lHpPlayer.text=((int)(hp*100/totalHp))+"%";
 		
 		if(hp<=0){
 			Transform go = PathologicalGames.PoolManager.Pools["Pools"].Spawn("Effect_PlayerDie", Vector3.zero,Quaternion.identity);

@@ -70,6 +70,7 @@ public class PopupGameLose : MonoBehaviour {
 				break;
 			}
 		}
+		lScore.text="Score: "+numScoreStart;
 		lHighScore.text="HighScore: "+CacheGame.GetHighScore(CacheGame.GetCurrentLevel());
 	}
 	
