@@ -24,7 +24,6 @@ namespace UnityEngine
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> keysLastFrame = new HashSet<KeyCode>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         internal static string levelToLoad;
         internal static double now;
@@ -60,7 +59,6 @@ namespace UnityEngine
             invokes.Clear();
             touching.Clear();
             keys.Clear();
-            keysLastFrame.Clear();
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1;
             now = 0;
@@ -116,8 +114,6 @@ namespace UnityEngine
                 Remove(go);
             toDestroy.Clear();
             StopInactive();
-            keysLastFrame.Clear();
-            keysLastFrame.UnionWith(keys);
         }
 
         static IEnumerable<MonoBehaviour> Behaviours(GameObject[] active) =>

@@ -67,7 +67,8 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition { get; internal set; }
-        public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key) && !Engine.keysLastFrame.Contains(key);
+        // Engine.HoldKey holds a key for one frame only, so a held key is always a fresh press.
+        public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key);
     }
 
     public static class Screen
