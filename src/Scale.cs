@@ -4,16 +4,16 @@ public class Scale : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int min=480;
-		int max=320;
+		int layoutWidth=480;
+		int layoutHeight=320;
 
 			// Stretches x relative to a 480 by 320 layout. Example: 1920 by 1080 gives
 			// 480*1920/(320*1080) ≈ 2.67.
-			float krScaleY=((float)min*Screen.width/(max*Screen.height));
-			float scaleY=transform.localScale.x*krScaleY;
-			float posX=transform.localPosition.x*krScaleY;
+			float scaleFactorX=((float)layoutWidth*Screen.width/(layoutHeight*Screen.height));
+			float scaleX=transform.localScale.x*scaleFactorX;
+			float posX=transform.localPosition.x*scaleFactorX;
 			// The scaled x value is stored as the x scale; y stays unchanged.
-			transform.localScale=new Vector3(scaleY,transform.localScale.y,0.1f);
+			transform.localScale=new Vector3(scaleX,transform.localScale.y,0.1f);
 			
 			transform.localPosition=new Vector3(posX,transform.localPosition.y,0);
 	}
