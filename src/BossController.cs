@@ -140,7 +140,7 @@ public class BossController : MonoBehaviour {
             // Drops one random item when the list is set and non empty.
             if (itemInEnemy != null && itemInEnemy.Count > 0)
             {
-                GameObject clone = (GameObject)Instantiate(itemInEnemy[Random.Range(0, itemInEnemy.Count)], this.gameObject.transform.localPosition, Quaternion.identity);
+                Instantiate(itemInEnemy[Random.Range(0, itemInEnemy.Count)], this.gameObject.transform.localPosition, Quaternion.identity);
             }
 
             MainScene.Instance.enemyParentLvBoss.gameObject.SetActive(false);

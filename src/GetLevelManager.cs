@@ -100,7 +100,6 @@ public class GetLevelManager : MonoBehaviour
 			count++;
 			
 			EnemyController enemyTemp = GetEnemyByName(item.enemy_name);
-			string nameCheckItem = item.enemy_name;
 			HOPath pathStart = GetPathStartByName(item.pathStart);
 			HOPath pathGoPoin = GetPathGoPoinByName(item.number);
 			HOPath pathBackPoin = GetPathBackPoinByName(item.number);
