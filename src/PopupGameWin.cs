@@ -103,7 +103,7 @@ public class PopupGameWin : MonoBehaviour {
 	}
 	
 	public void FinishHighScore(){
-		lHighScore.gameObject.transform.localScale=new Vector3(1,1,1);
+		lHighScore.gameObject.transform.localScale=Vector3.one;
 	}
 	
 	public void FinishScaleBtnReset(){
