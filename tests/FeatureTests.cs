@@ -1,4 +1,4 @@
-// One test a job, played through the example's scenes and commands.
+// One test for each thing the game does, played through the example's scenes and commands.
 using System;
 using System.IO;
 using System.Linq;
@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-public class JobTests
+public class FeatureTests
 {
 	[Fact]
 	public void Home_PlaysMusicUnlocksLevelOneSetsUpNotificationsAndBackKeyOpensExit()
